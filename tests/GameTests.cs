@@ -163,7 +163,7 @@ public class GameTests : IDisposable {
 	[Fact]
 	public void Result_SkipEndsTheCountAndPauseStopsIt() {
 		ResultOf(0, "wait 0.3", "pause", "wait 3");
-		Assert.False(GameObject.Find("SkipButton") == null);
+		Assert.NotNull(GameObject.Find("SkipButton"));
 		Assert.DoesNotContain("sound landing", output.ToString());
 		Run("resume", "click skip", "wait 0.3");
 		Assert.Contains("sound landing", output.ToString());
@@ -238,7 +238,6 @@ public class GameTests : IDisposable {
 		Assert.True(GameObject.Find("cake").transform.position.x > 2.5f);
 		Run("wait 6");
 		Assert.Null(GameObject.Find("belt_item") ?? GameObject.Find("cake"));
-		SceneManager.LoadScene("Result");
 		ResultOf(150000);
 		Find<ParticleScript>("bubble_eff").play = true;
 		Run("wait 0.1");
