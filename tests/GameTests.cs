@@ -134,7 +134,7 @@ public class GameTests : IDisposable {
 		ToMain();
 		Run(FullSwing, "wait 2");
 		string log = output.ToString();
-		Assert.True(log.IndexOf("sound blown_away") < log.IndexOf("ad banner hidden"));
+		Assert.InRange(log.IndexOf("sound blown_away"), 0, log.IndexOf("ad banner hidden"));
 		Run("wait 0.6");
 		Assert.NotEqual(0, Find<Renderer>("sky").sharedMaterial.textureOffset.y);
 		Assert.NotNull(GameObject.Find("fire(Clone)"));
@@ -241,7 +241,7 @@ public class GameTests : IDisposable {
 		ResultOf(150000);
 		Find<ParticleScript>("bubble_eff").play = true;
 		Run("wait 0.1");
-		Assert.False(Find<ParticleSystem>("bubble_eff").isPlaying);
+		Assert.Contains("particles bubble_eff off", output.ToString());
 	}
 
 	[Fact]

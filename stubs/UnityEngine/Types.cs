@@ -64,8 +64,6 @@ namespace UnityEngine {
 			this.b = b;
 			this.a = a;
 		}
-
-		public override string ToString() => $"rgba({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
 	}
 
 	public static class Mathf {
@@ -170,15 +168,11 @@ namespace UnityEngine {
 	}
 
 	public class ParticleSystem : Component {
-		public bool isPlaying;
-
 		public void Play() {
-			isPlaying = true;
 			Debug.Log("particles " + gameObject.name + " on");
 		}
 
 		public void Stop() {
-			isPlaying = false;
 			Debug.Log("particles " + gameObject.name + " off");
 		}
 	}
