@@ -26,6 +26,7 @@ public class FollowScript : MonoBehaviour {
 	}
 
 	void OnCollisionEnter2D(Collision2D col) {
+		prevX = 0;
 		if (col.gameObject.tag == "death") {
 			Destroy (this.gameObject);
 		}

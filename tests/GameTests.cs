@@ -236,6 +236,12 @@ public class GameTests : IDisposable {
 		Run("wait 1");
 		Assert.True(GameObject.Find("belt_item_wrap").transform.position.x < 0);
 		Assert.True(GameObject.Find("cake").transform.position.x > 2.5f);
+		foreach (string item in new[] { "belt_item_wrap", "belt_item" }) {
+			Transform cake = GameObject.Find("cake").transform, under = GameObject.Find(item).transform;
+			cake.position = new Vector3(under.position.x + 0.5f, cake.position.y, 0);
+			Run("wait 0.5");
+			Assert.InRange(cake.position.x - under.position.x, 0.4f, 0.6f);
+		}
 		Run("wait 6");
 		Assert.Null(GameObject.Find("belt_item") ?? GameObject.Find("cake"));
 		ResultOf(150000);
