@@ -69,39 +69,39 @@ public class ResultScript : SE_Inheritance
         sys = GameObject.Find("Singleton/SystemManager").GetComponent<FileLoad>();
         rank = btn_canvas.GetComponent<RankUPScript>();
 
-        // Row 0 is skipped. With ascending thresholds in column 1, count is the last row reached:
+        // Row 0 is skipped. With ascending thresholds in column 1, row is the last row reached:
         // thresholds 0, 100, 500 with a score of 250 give row 2. int.Parse throws on a non-numeric
         // cell.
-        int count = 0;
+        int row = 0;
         for (int i = 1; i < sys.dist.filedata.GetLength(0); i++)
         {
             if (save.nowscore >= int.Parse(sys.dist.filedata[i, 1]))
             {
-                count++;
+                row++;
             }
         }
 
-        Sprite bgsprite = Resources.Load<Sprite>("resultBG/" + sys.dist.filedata[count, 0]);
+        Sprite bgsprite = Resources.Load<Sprite>("resultBG/" + sys.dist.filedata[row, 0]);
         BG.GetComponent<SpriteRenderer>().sprite = bgsprite;
 
         // SetEnemyAnime picks its trigger from this same background name.
-        enemy.GetComponent<Re_EnemyScript>().reaction_name = sys.dist.filedata[count, 0];
+        enemy.GetComponent<Re_EnemyScript>().reaction_name = sys.dist.filedata[row, 0];
         
         //背景が隕石になっていたら、隕石エフェクト再生。深海と同じようなギミック
-        if (sys.dist.filedata[count, 0] == "result_BG_meteorite")
+        if (sys.dist.filedata[row, 0] == "result_BG_meteorite")
         {
             inseki_Eff.SetActive(true);
         }
 
         //ベルトコンベア
-        if (sys.dist.filedata[count, 0] == "result_BG_conveyor_belt")
+        if (sys.dist.filedata[row, 0] == "result_BG_conveyor_belt")
         {
             belt.SetActive(true);
             cake.SetActive(true);
         }
 
         //深海エフェクト再生・泡エフェクト再生
-        if (sys.dist.filedata[count, 0] == "result_BG_deep_sea")
+        if (sys.dist.filedata[row, 0] == "result_BG_deep_sea")
         {
             deepsea_Eff.SetActive(true);
             GameObject.Find("bubble_eff").GetComponent<ParticleScript>().play = true;
@@ -143,7 +143,7 @@ public class ResultScript : SE_Inheritance
         harisen = harisendb.HarisenChange(harisen, prevRank);
         // This is the count speed per second, so total reaches dist after co_max seconds. For
         // example, 600 / 1.2 = 500 per second.
-        distframe = (float)dist / co_max;
+        distframe = dist / co_max;
     }
 
     private void Update()
@@ -156,7 +156,7 @@ public class ResultScript : SE_Inheritance
 
         if (count <= co_max)
         {
-            count += 1.0f * Time.deltaTime;
+            count += Time.deltaTime;
             total = DistanceCount(total, distframe);
             if (finishCoroutine)
             {
@@ -220,9 +220,7 @@ public class ResultScript : SE_Inheritance
     private float DistanceCount(float goukei,float distframe)
     {
         //もっと早く数え終わるように
-        float dist = distframe;
-        dist = dist * 1.0f * Time.deltaTime;
-        goukei += dist;
+        goukei += distframe * Time.deltaTime;
         return goukei;
     }
     /// <summary>
@@ -231,37 +229,34 @@ public class ResultScript : SE_Inheritance
     /// </summary>
     private void DistanceCount_2(float goukei)
     {
-        int i = 0, num_c = 0;
         string sKeisan = null;
         string sYoyaku;
-        int iKoufuka = (int)goukei;
+        int iRest = (int)goukei;
 
         // The last frame's step can carry total past the score.
-        if (iKoufuka > save.nowscore)
+        if (iRest > save.nowscore)
         {
-            iKoufuka = save.nowscore;
+            iRest = save.nowscore;
         }
 
-        int dg = 0;
-        if (iKoufuka == 0)
+        if (iRest == 0)
         {
             sKeisan = "0";
         }
-        while (iKoufuka != 0)
+        while (iRest != 0)
         {
             if (sKeisan != null)
             {
                 sKeisan = "," + sKeisan;
             }
-            sYoyaku = iKoufuka.ToString();
+            sYoyaku = iRest.ToString();
             if (3 < sYoyaku.Length)
             {
                 sYoyaku = sYoyaku.Substring(sYoyaku.Length - 3, 3);
             }
             sKeisan = sYoyaku + sKeisan;
 
-            iKoufuka /= 1000;
-            i++;
+            iRest /= 1000;
         }
         dist_text.text = "<color=yellow>" + sKeisan + "</color> <color=white>Km</color>";
     }
@@ -274,24 +269,22 @@ public class ResultScript : SE_Inheritance
     {
         string sKeisan = null;
 
-        int iKoufuka = dis;
+        int iRest = dis;
         int dg = 0;
-        if (iKoufuka == 0)
+        if (iRest == 0)
         {
             sKeisan = "0";
         }
-        while (iKoufuka != 0)
+        while (iRest != 0)
         {
             if (dg >= 3)
             {
                 sKeisan = "," + sKeisan;
                 dg = 0;
             }
-            int sYomeni = iKoufuka % 10;
-            string sDecodoste = sYomeni.ToString();
-            sKeisan = sDecodoste + sKeisan;
+            sKeisan = (iRest % 10).ToString() + sKeisan;
 
-            iKoufuka /= 10;
+            iRest /= 10;
             dg++;
         }
         tex.text = "<color=yellow>" + sKeisan + "</color> <color=white>Km</color>";
