@@ -22,7 +22,7 @@ public class MainScript : LoadScene {
 	public GameObject menuButton;
 
 	//ハリセンタップ用フラグ、マウス座標
-	float n = 0.8f;
+	float powerStep = 0.8f;
 	bool taphold;
 	Vector3 tapStartPos;
 	Vector3 tapCheckPos;
@@ -222,7 +222,6 @@ public class MainScript : LoadScene {
 
 			enemy.hit = 3;
 
-			CameraShake shake = camera.GetComponent<CameraShake> ();
 			shake.ShakeStart (2.5f, 0.1f, 0.2f);
 
 			// Clears the scene name so nothing loads before huttobi sets Result.
@@ -331,15 +330,15 @@ public class MainScript : LoadScene {
 
 			//アニメーションの折り返しのため
 			if (_frame < 0) _frame *= -1;
-			if (_frame < 0) n *= -1;
-			// Power may rise by at most n per frame; larger jumps are stepped, so a fast flick
-			// cannot skip the animation, and it is capped at f_Max.
-			if (prevframe - _frame > -n) {
+			if (_frame < 0) powerStep *= -1;
+			// Power may rise by at most powerStep per frame; larger jumps are stepped, so a fast
+			// flick cannot skip the animation, and it is capped at f_Max.
+			if (prevframe - _frame > -powerStep) {
 				prevframe = _frame;
 			}
 
-			if(prevframe - _frame < -n) {
-				power += n;
+			if(prevframe - _frame < -powerStep) {
+				power += powerStep;
 				if(power > f_Max) power = f_Max;
 				prevframe = power;
 			}else {
@@ -561,7 +560,7 @@ public class MainScript : LoadScene {
 	}
 
 	float Timecount(float co) {
-		co += 1.0f * Time.deltaTime;
+		co += Time.deltaTime;
 		return co;
 	}
 }
