@@ -3,7 +3,7 @@ using UnityEngine;
 public class ParticleScript : MonoBehaviour {
 
 	public bool play;
-	bool animation;
+	bool playing;
 
 	void Start () {
 		GetComponent<Renderer>().sortingLayerName = "Particle";
@@ -14,12 +14,12 @@ public class ParticleScript : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		if (play) {
-			if (animation == false) {
+			if (playing == false) {
 				GetComponent<ParticleSystem>().Play();
-				animation = true;
+				playing = true;
 			}else {
 				GetComponent<ParticleSystem>().Stop();
-				animation = false;
+				playing = false;
 			}
 			play = false;
 		}

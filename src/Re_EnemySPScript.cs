@@ -7,8 +7,7 @@ public class Re_EnemySPScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject enmscript = GameObject.Find("enemy");
-		enm = enmscript.GetComponent<Re_EnemyScript>();
+		enm = GameObject.Find("enemy").GetComponent<Re_EnemyScript>();
 	}
 	
 	// Update is called once per frame
@@ -22,8 +21,7 @@ public class Re_EnemySPScript : MonoBehaviour {
 		if (col.gameObject.tag == "death") {
 			// In mode, the object wraps back to the left start instead of being destroyed.
 			if (mode) {
-				Vector3 poss = new Vector3 (-6f, -2.7f, 0);
-				transform.position = poss;
+				transform.position = new Vector3 (-6f, -2.7f, 0);
 				GetComponent<BoxCollider2D>().enabled = true;
 			}else {
 				Destroy (gameObject);

@@ -25,11 +25,9 @@ public class Re_EnemyScript : SE_Inheritance {
 
 		// fantasy2 uses a smaller flipped scale; deep_sea and fighter keep the prefab scale.
 		if (reaction_name == "result_BG_fantasy2") {
-			Vector3 scaleTemp = new Vector3 (-0.8f, 0.8f, 1.0f);
-			transform.localScale = scaleTemp;
+			transform.localScale = new Vector3 (-0.8f, 0.8f, 1.0f);
 		} else if (reaction_name != "result_BG_deep_sea" && reaction_name != "result_BG_fighter") {
-			Vector3 scaleTemp = new Vector3 (-1.2f, 1.2f, 1.0f);
-			transform.localScale = scaleTemp;
+			transform.localScale = new Vector3 (-1.2f, 1.2f, 1.0f);
 		}
 	}
 
