@@ -23,7 +23,6 @@ public class MenuScript : MonoBehaviour {
 	/// Builds a thousands-separated string, e.g. 1234567 gives "1,234,567 Km"; 0 gives "0 Km".
 	/// </summary>
 	string bestScoreCount() {
-		int i = 0;
 		string txt = null;
 		string txtPush;
 
@@ -41,7 +40,6 @@ public class MenuScript : MonoBehaviour {
 			}
 			txt = txtPush + txt;
 			score /= 1000;
-			i++;
 		}
 		txt += " Km";
 
